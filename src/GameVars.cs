@@ -1,0 +1,5 @@
+public static class GameVars
+{
+	public static bool isLoggedIn;
+	public static int timesFailed;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class attachTrailer : MonoBehaviour
+{
+	public bool isAttached;
+}
